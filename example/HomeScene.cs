@@ -1,7 +1,7 @@
 // The start: does Unity's part for the home scene. It builds the scene in code, as the scene file would,
 // runs its frames and takes the buttons' clicks as lines from standard input.
 using System;
-using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -59,35 +59,23 @@ public class HomeScene
     // A button's click, such as "Lang" or "TurnnAch 3", or "Escape" for the back key; false for an unknown line.
     public bool Click(string line)
     {
-        string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-        if (words.Length == 1 && words[0] == "Escape")
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (line.Trim() == "Escape")
         {
             Host.Press(KeyCode.Escape);
             return true;
         }
+        int number = 0;
+        bool withNumber = words.Length == 2 && int.TryParse(words[1], out number);
         foreach (MonoBehaviour behaviour in new MonoBehaviour[] { home, iap })
         {
             MethodInfo method = behaviour.GetType().GetMethod(words[0], BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
-            if (method == null)
+            if (method != null && words.Length == (withNumber ? 2 : 1) && method.GetParameters().Length == words.Length - 1
+                && method.GetParameters().All(parameter => parameter.ParameterType == typeof(int)))
             {
-                continue;
+                method.Invoke(behaviour, withNumber ? new object[] { number } : null);
+                return true;
             }
-            List<object> args = new List<object>();
-            foreach (ParameterInfo parameter in method.GetParameters())
-            {
-                int value;
-                if (parameter.ParameterType != typeof(int) || words.Length <= args.Count + 1 || !int.TryParse(words[args.Count + 1], out value))
-                {
-                    return false;
-                }
-                args.Add(value);
-            }
-            if (words.Length != args.Count + 1)
-            {
-                return false;
-            }
-            method.Invoke(behaviour, args.ToArray());
-            return true;
         }
         return false;
     }
@@ -95,21 +83,15 @@ public class HomeScene
     // The scene as a player sees it.
     public string Describe()
     {
-        List<string> labels = new List<string>();
-        foreach (Text label in home.txts)
-        {
-            labels.Add(label.text);
-        }
         GameObject music = GameObject.Find("bgs(Clone)");
         float musicLevel, sfxLevel;
         home.master.GetFloat("Music", out musicLevel);
         home.master.GetFloat("sfxs", out sfxLevel);
-        return "  texts: " + string.Join(" | ", labels) + "\n"
-            + "  restxt: \"" + home.restxt.text + "\"  resultText: \"" + iap.resultText.text + "\"\n"
-            + "  music icon " + home.MusicImage.color + ", sfx icon " + home.sfxImage.color + "\n"
-            + "  slide panel " + Clip(home.SlideAnim) + ", options panel " + Clip(home.OptAnim) + ", info panel " + Clip(home.InfoAnim) + "\n"
-            + "  music " + (music && music.GetComponent<AudioSource>().isPlaying ? "plays" : "is silent") + ", mixer Music " + musicLevel + " dB, sfxs " + sfxLevel + " dB\n"
-            + "  remove-ads button " + (iap.RemoveAdsButton.activeSelf ? "shown" : "hidden");
+        return "  texts: " + string.Join(" | ", home.txts.Select(label => label.text)) + "\n"
+            + "  restxt: \"" + home.restxt.text + "\", resultText: \"" + iap.resultText.text + "\", remove-ads button " + (iap.RemoveAdsButton.activeSelf ? "shown" : "hidden") + "\n"
+            + "  panels: slide " + Clip(home.SlideAnim) + ", options " + Clip(home.OptAnim) + ", info " + Clip(home.InfoAnim) + "\n"
+            + "  music " + (music && music.GetComponent<AudioSource>().isPlaying ? "plays" : "is silent") + ", icon " + home.MusicImage.color + ", mixer " + musicLevel
+            + " dB; sfx icon " + home.sfxImage.color + ", mixer " + sfxLevel + " dB";
     }
 
     static string Clip(Animation panel)

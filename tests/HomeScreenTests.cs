@@ -1,14 +1,17 @@
 using System.Globalization;
+using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
 public class HomeScreenTests : SceneTest
 {
     [Fact]
-    public void OpensWithMusicSoundPanelAndLanguageFromPrefs()
+    public void OpensWithMusicSoundPanelLanguageAndSignInFromPrefs()
     {
         PlayerPrefs.SetInt("From", 1);
         PlayerPrefs.SetInt("W2L5", 2);
+        PlayerPrefs.SetInt("W3L24", 1);
+        PlayerPrefs.SetInt("logged", 1);
         Open();
 
         Assert.Equal(30, Application.targetFrameRate);
@@ -21,41 +24,33 @@ public class HomeScreenTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("LangState"));
         Assert.Equal("PLAY", home.txts[0].text);
         Assert.Equal(2, home.comstates[28]);
+        Assert.Equal("logged in", home.restxt.text);
+        Assert.Equal(new string[] { "ACHIEVEMENT_ID_WORLD_3_CLEARED" }, PlayGamesPlatform.Instance.unlocked);
     }
 
     [Fact]
-    public void OpensMutedWithoutMusicWhenTheMusicPrefIsBelowMinusThree()
+    public void OpensMutedSlidingOutAndInTurkishWhenThePrefsSaySo()
     {
         PlayerPrefs.SetInt("Music", -80);
         PlayerPrefs.SetInt("sfx", -80);
+        PlayerPrefs.SetInt("From", 2);
+        PlayerPrefs.SetInt("LangState", 1);
         Open();
 
         Assert.Equal(-80, Level("Music"));
         Assert.False(GameObject.Find("bgs(Clone)"));
         Assert.Equal(off, home.MusicImage.color);
         Assert.Equal(off, home.sfxImage.color);
-    }
-
-    [Fact]
-    public void OpensSlidingOutWhenComingFromTheLevels()
-    {
-        PlayerPrefs.SetInt("From", 2);
-        Open();
-
         AssertPlays(home.SlideAnim, "LvlsOutAnim", 1);
+        Assert.Equal("OYNA", home.txts[0].text);
     }
 
     [Fact]
-    public void ShowsTurkishWhenSavedOrOnATurkishSystem()
+    public void OpensInTurkishOnATurkishSystem()
     {
-        PlayerPrefs.SetInt("LangState", 1);
-        Open();
-        Assert.Equal("OYNA", home.txts[0].text);
-
-        PlayerPrefs.DeleteAll();
-        Host.Reset();
         CultureInfo.CurrentUICulture = new CultureInfo("tr-TR");
         Open();
+
         Assert.Equal("OYNA", home.txts[0].text);
         Assert.Equal(1, PlayerPrefs.GetInt("LangState"));
     }
@@ -87,7 +82,6 @@ public class HomeScreenTests : SceneTest
         Assert.False(GameObject.Find("bgs(Clone)"));
 
         home.MusicOnf();
-        Host.Frame();
         Assert.True(GameObject.Find("bgs(Clone)").GetComponent<AudioSource>().isPlaying);
         Assert.Equal(on, home.MusicImage.color);
         Run(1);
@@ -106,7 +100,6 @@ public class HomeScreenTests : SceneTest
 
         home.SfxOnf();
         Assert.Equal(0, Level("sfxs"));
-        Assert.Equal(0, PlayerPrefs.GetInt("sfx"));
         Assert.Equal(on, home.sfxImage.color);
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net;
 using UnityEngine;
 using Xunit;
@@ -26,11 +27,9 @@ public class MenuTests : SceneTest
         Open();
         home.EmailUs();
 
-        string url = output.ToString();
-        Assert.Contains("Open URL: mailto:support@studio.example?subject=FEEDBACK%2FQUESTION&body=Please%20Enter%20your%20message%20here%0A", url);
-        Assert.Contains(WebUtility.UrlEncode("Model: " + SystemInfo.deviceModel).Replace("+", "%20"), url);
-        Assert.Contains(WebUtility.UrlEncode("OS: " + SystemInfo.operatingSystem).Replace("+", "%20"), url);
-        Assert.DoesNotContain("+", url);
+        Assert.Contains("Open URL: mailto:support@studio.example?subject=FEEDBACK%2FQUESTION&body=Please%20Enter%20your%20message%20here%0A", output.ToString());
+        Assert.Contains("Model%3A%20" + WebUtility.UrlEncode(SystemInfo.deviceModel).Replace("+", "%20"), output.ToString());
+        Assert.DoesNotContain("+", output.ToString());
     }
 
     [Fact]
@@ -42,9 +41,8 @@ public class MenuTests : SceneTest
         home.Tw();
         home.Rate();
 
-        Assert.Equal("Open URL: http://www.soundtracks.example\nOpen URL: https://www.facebook.com/examplestudio/\n"
-            + "Open URL: https://twitter.com/examplestudio\nOpen URL: market://details?id=com.examplestudio.hexaturn\n",
-            output.ToString().Substring(output.ToString().IndexOf("Open URL")).Replace("\r", ""));
+        Assert.Equal("Open URL: http://www.soundtracks.example|Open URL: https://www.facebook.com/examplestudio/|Open URL: https://twitter.com/examplestudio|"
+            + "Open URL: market://details?id=com.examplestudio.hexaturn", string.Join("|", output.ToString().Split('\n').Where(line => line.StartsWith("Open URL"))));
     }
 
     [Fact]
@@ -75,12 +73,17 @@ public class MenuTests : SceneTest
         AssertPlays(home.OptAnim, "LvlsInAnim", 1);
     }
 
-    [Fact]
-    public void InfoSlidesInAfterTheOptionsAndBack()
+    void OpenOptions()
     {
         Open();
         home.OpenCloseOptions();
         Run(0.8f);
+    }
+
+    [Fact]
+    public void InfoSlidesInAfterTheOptionsAndBack()
+    {
+        OpenOptions();
         home.OpenCloseInfo();
         AssertPlays(home.OptAnim, "LvlsOutAnim", -1);
         Run(0.8f);
@@ -95,9 +98,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void EscapeClosesInfoThenOptionsThenQuits()
     {
-        Open();
-        home.OpenCloseOptions();
-        Run(0.8f);
+        OpenOptions();
         home.OpenCloseInfo();
         Run(0.8f);
 

@@ -62,17 +62,6 @@ public class PlayGamesTests : SceneTest
     }
 
     [Fact]
-    public void OpeningSignedInReportsTheAchievements()
-    {
-        PlayerPrefs.SetInt("logged", 1);
-        PlayerPrefs.SetInt("W3L24", 1);
-        Open();
-
-        Assert.Equal("logged in", home.restxt.text);
-        Assert.Equal(new string[] { "ACHIEVEMENT_ID_WORLD_3_CLEARED" }, PlayGamesPlatform.Instance.unlocked);
-    }
-
-    [Fact]
     public void TurningEightInOrderWhenSignedInReportsHexaTurner()
     {
         Open();

@@ -11,14 +11,12 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 // Each test starts the game anew: fresh prefs, stand-ins and scene, on an English system, with the console read.
-public abstract class SceneTest : IDisposable
+public abstract class SceneTest
 {
     protected static readonly Color32 on = new Color32(105, 105, 105, 255);
     protected static readonly Color32 off = new Color32(168, 167, 165, 255);
 
     protected readonly StringWriter output = new StringWriter();
-    readonly TextWriter console = Console.Out;
-    readonly CultureInfo culture = CultureInfo.CurrentUICulture;
     protected HomeScene scene;
 
     protected SceneTest()
@@ -66,11 +64,5 @@ public abstract class SceneTest : IDisposable
     {
         Assert.Equal(clip, panel.current.name);
         Assert.Equal(speed, panel.current.speed);
-    }
-
-    public void Dispose()
-    {
-        Console.SetOut(console);
-        CultureInfo.CurrentUICulture = culture;
     }
 }

@@ -38,9 +38,9 @@ namespace UnityEngine.Purchasing
             listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
         }
 
-        public T GetExtension<T>() where T : IStoreExtension
+        public T GetExtension<T>()
         {
-            return (T)(IStoreExtension)this;
+            return (T)(object)this;
         }
 
         public void RestoreTransactions(Action<bool> callback)

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Runtime.InteropServices;
 
@@ -20,7 +21,6 @@ namespace UnityEngine
         OSXPlayer,
         WindowsPlayer,
         IPhonePlayer,
-        Android,
         LinuxPlayer
     }
 
@@ -45,11 +45,7 @@ namespace UnityEngine
         {
             get
             {
-                if (OperatingSystem.IsIOS()) return RuntimePlatform.IPhonePlayer;
-                if (OperatingSystem.IsMacOS()) return RuntimePlatform.OSXPlayer;
-                if (OperatingSystem.IsAndroid()) return RuntimePlatform.Android;
-                if (OperatingSystem.IsWindows()) return RuntimePlatform.WindowsPlayer;
-                return RuntimePlatform.LinuxPlayer;
+                return OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : OperatingSystem.IsWindows() ? RuntimePlatform.WindowsPlayer : RuntimePlatform.LinuxPlayer;
             }
         }
 
@@ -97,18 +93,8 @@ namespace UnityEngine
         {
             if (values == null)
             {
-                values = new Dictionary<string, int>();
-                if (File.Exists(file))
-                {
-                    foreach (string line in File.ReadAllLines(file))
-                    {
-                        string[] pair = line.Split('=');
-                        if (pair.Length == 2)
-                        {
-                            values[pair[0].Trim()] = int.Parse(pair[1], CultureInfo.InvariantCulture);
-                        }
-                    }
-                }
+                values = !File.Exists(file) ? new Dictionary<string, int>() : File.ReadAllLines(file).Select(line => line.Split('='))
+                    .Where(pair => pair.Length == 2).ToDictionary(pair => pair[0].Trim(), pair => int.Parse(pair[1], CultureInfo.InvariantCulture));
             }
             return values;
         }
@@ -123,12 +109,7 @@ namespace UnityEngine
         public static void SetInt(string key, int value)
         {
             Values()[key] = value;
-            List<string> lines = new List<string>();
-            foreach (KeyValuePair<string, int> pair in values)
-            {
-                lines.Add(pair.Key + "=" + pair.Value.ToString(CultureInfo.InvariantCulture));
-            }
-            File.WriteAllLines(file, lines);
+            File.WriteAllLines(file, values.Select(pair => FormattableString.Invariant($"{pair.Key}={pair.Value}")));
         }
 
         public static void DeleteAll()

@@ -1,7 +1,7 @@
 // Stand-in for the Unity engine: behaviours, Invoke, coroutines and the frame loop that the host runs.
-using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 
 namespace UnityEngine
@@ -143,31 +143,14 @@ namespace UnityEngine
             frame++;
             Input.down = pressed;
             pressed = new HashSet<KeyCode>();
-            List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
-            foreach (GameObject go in GameObject.live.ToArray())
+            List<MonoBehaviour> behaviours = GameObject.live.Where(go => go.activeSelf).SelectMany(go => go.components.OfType<MonoBehaviour>()).ToList();
+            foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started))
             {
-                if (go.activeSelf)
-                {
-                    behaviours.AddRange(go.components.FindAll(c => c is MonoBehaviour).ConvertAll(c => (MonoBehaviour)c));
-                }
+                behaviour.started = true;
+                behaviour.Call("Start");
             }
-            foreach (MonoBehaviour behaviour in behaviours)
-            {
-                if (!behaviour.started)
-                {
-                    behaviour.started = true;
-                    behaviour.Call("Start");
-                }
-            }
-            foreach (MonoBehaviour behaviour in behaviours)
-            {
-                behaviour.Call("Update");
-            }
-            foreach (MonoBehaviour behaviour in behaviours)
-            {
-                behaviour.RunDue();
-            }
-            Input.down = new HashSet<KeyCode>();
+            behaviours.ForEach(b => b.Call("Update"));
+            behaviours.ForEach(b => b.RunDue());
         }
     }
 }
