@@ -110,7 +110,7 @@ namespace UnityEngine
     {
         static HashSet<KeyCode> pressed = new HashSet<KeyCode>();
 
-        public static int frame { get; private set; }
+        internal static int frame { get; private set; }
         public static bool running { get; internal set; }
 
         // Forgets the scene and the time, as a new start of the game does.
