@@ -12,8 +12,8 @@ public class IAPManager : MonoBehaviour, IStoreListener
     public static string removeAds = "remove_ads";
 
     // Unity IAP objects 
-    private static IStoreController m_StoreController;          // The Unity Purchasing system.
-    private static IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
+    private IStoreController m_StoreController;          // The Unity Purchasing system.
+    private IExtensionProvider m_StoreExtensionProvider; // The store-specific Purchasing subsystems.
 
     private int ra;
 

@@ -32,6 +32,20 @@ public class PurchaseTests : SceneTest
     }
 
     [Fact]
+    public void APurchaseAfterTheSceneIsLoadedAgainReachesTheNewScene()
+    {
+        StandInStore.paying = true;
+        Open();
+        // Back from the levels: the scene's objects are new, the game goes on.
+        Host.Reset();
+        Open();
+        iap.BuyRAds();
+
+        Assert.Equal("purchasing completed", iap.resultText.text);
+        Assert.False(iap.RemoveAdsButton.activeSelf);
+    }
+
+    [Fact]
     public void RemovedAdsHideTheButtonAndStartNoStore()
     {
         PlayerPrefs.SetInt("rmvd", 1);

@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Purchasing;
@@ -26,11 +25,6 @@ public abstract class SceneTest
         PlayGamesPlatform.Instance.Reset();
         StandInStore.paying = false;
         StandInStore.unavailable = false;
-        // A new start empties the script's static store fields, as Unity's domain reload does.
-        foreach (string field in new string[] { "m_StoreController", "m_StoreExtensionProvider" })
-        {
-            typeof(IAPManager).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
-        }
         CultureInfo.CurrentUICulture = new CultureInfo("en-US");
         Console.SetOut(output);
     }
