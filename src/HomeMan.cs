@@ -17,7 +17,7 @@ public class HomeMan : MonoBehaviour
     public AudioMixer master;
     private AudioSource bgm;
     //Sfx
-    private int ml, ssfx;
+    private int musicLevel, sfxLevel;
     public Image sfxImage, MusicImage;
     //Language
     public Text[] txts;
@@ -26,7 +26,7 @@ public class HomeMan : MonoBehaviour
     public int tAch;
     private int lang;
     public Text restxt;
-    bool Infoing, Opting, mmuted, moving;
+    bool Infoing, Opting, musicMuted, moving;
 
     // Start is called before the first frame update
     void Start()
@@ -35,8 +35,8 @@ public class HomeMan : MonoBehaviour
 
         Application.targetFrameRate = 30;
 
-        ml = PlayerPrefs.GetInt("Music");
-        ssfx = PlayerPrefs.GetInt("sfx");
+        musicLevel = PlayerPrefs.GetInt("Music");
+        sfxLevel = PlayerPrefs.GetInt("sfx");
 
         if (PlayerPrefs.GetInt("From") == 2)
         {
@@ -47,18 +47,18 @@ public class HomeMan : MonoBehaviour
             SlideAnim.Play("LvlsInAnim");
         }
 
-        if (ml < -3)
+        if (musicLevel < -3)
         {
-            mmuted = true;
+            musicMuted = true;
         }
         else
         {
-            mmuted = false;
+            musicMuted = false;
         }
 
-        master.SetFloat("Music", ml);
+        master.SetFloat("Music", musicLevel);
 
-        if (!mmuted)
+        if (!musicMuted)
         {
             if (!GameObject.Find("bgs(Clone)"))
             {
@@ -72,8 +72,8 @@ public class HomeMan : MonoBehaviour
             }
         }
 
-        sfxImage.color = ssfx == 0 ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
-        MusicImage.color = mmuted == false ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
+        sfxImage.color = sfxLevel == 0 ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
+        MusicImage.color = musicMuted == false ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
 
         lang = PlayerPrefs.GetInt("LangState");
         if (lang == 1)
@@ -360,7 +360,7 @@ public class HomeMan : MonoBehaviour
 
     public void MusicOnf()
     {
-        if (mmuted == true)
+        if (musicMuted == true)
         {
             StopAllCoroutines();
             StartCoroutine(fadeIn());
@@ -373,7 +373,7 @@ public class HomeMan : MonoBehaviour
     }
     IEnumerator fadeIn()
     {
-        mmuted = false;
+        musicMuted = false;
 
         if (!GameObject.Find("bgs(Clone)"))
         {
@@ -404,7 +404,7 @@ public class HomeMan : MonoBehaviour
     }
     IEnumerator fadeOut()
     {
-        mmuted = true;
+        musicMuted = true;
 
         float currentSound;
         master.GetFloat("Music", out currentSound);
@@ -427,11 +427,11 @@ public class HomeMan : MonoBehaviour
 
     public void SfxOnf()
     {
-        ssfx = ssfx == 0 ? -80 : 0;
-        master.SetFloat("sfxs", ssfx);
-        PlayerPrefs.SetInt("sfx", ssfx);
+        sfxLevel = sfxLevel == 0 ? -80 : 0;
+        master.SetFloat("sfxs", sfxLevel);
+        PlayerPrefs.SetInt("sfx", sfxLevel);
 
-        if (ssfx == 0)
+        if (sfxLevel == 0)
             sfxImage.color = new Color32(105, 105, 105, 255);
         else
             sfxImage.color = new Color32(168, 167, 165, 255);
