@@ -73,7 +73,7 @@ public class HomeMan : MonoBehaviour
         }
 
         sfxImage.color = sfxLevel == 0 ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
-        MusicImage.color = musicMuted == false ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
+        MusicImage.color = !musicMuted ? new Color32(105, 105, 105, 255) : new Color32(168, 167, 165, 255);
 
         lang = PlayerPrefs.GetInt("LangState");
         if (lang == 1)
@@ -339,28 +339,27 @@ public class HomeMan : MonoBehaviour
     }
     void CheckLang()
     {
-        int txtsL = txts.Length;
         // tr
         if (lang == 1)
         {
-            for (int i = 0; i < txtsL; i++)
+            for (int i = 0; i < txts.Length; i++)
             {
-                txts[i].text = (strgsTr[i]).ToString();
+                txts[i].text = strgsTr[i];
             }
         }
         // eng
         else if (lang == 2)
         {
-            for (int i = 0; i < txtsL; i++)
+            for (int i = 0; i < txts.Length; i++)
             {
-                txts[i].text = (strgsEng[i]).ToString();
+                txts[i].text = strgsEng[i];
             }
         }
     }
 
     public void MusicOnf()
     {
-        if (musicMuted == true)
+        if (musicMuted)
         {
             StopAllCoroutines();
             StartCoroutine(fadeIn());
